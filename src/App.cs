@@ -7,7 +7,6 @@ namespace BririDex
 	using HP.SupportFramework.Common;
 	using HP.SupportFramework.Common.AppProperties;
 	using HP.SupportFramework.Common.Utilities;
-	using HP.SupportFramework.Localization;
 	using HP.SupportFramework.UI;
 	using HP.SupportFramework.UI.Utilities;
 

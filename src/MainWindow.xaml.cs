@@ -7,7 +7,6 @@ using System.ComponentModel;
 using HP.SupportFramework.Common.Utilities;
 using HP.SupportFramework.Common.AppProperties;
 using BririDex.Model;
-using HP.SupportFramework.Localization;
 using BririDex.Views;
 using HP.SupportFramework.UI.ViewModel;
 
@@ -186,7 +185,7 @@ namespace BririDex
 			get
 			{
 				if (_resourceTitle == null)
-                    _resourceTitle = Translations.Instance.GetTranslationFromKey("HLP_Title_AboutDORDALIO");
+                    _resourceTitle = AppTranslation.GetTranslationFromKey("HLP_Title_AboutDORDALIO");
 				return _resourceTitle;
 			}
 		}

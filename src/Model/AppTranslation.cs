@@ -6,7 +6,6 @@ namespace BririDex.Model
 	using System.Xml;
 	using HP.SupportFramework.Common.Utilities;
 	using HP.SupportFramework.Common.AppProperties;
-	using HP.SupportFramework.Localization;
 
 	internal static class AppTranslation
 	{

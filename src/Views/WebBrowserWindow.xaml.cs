@@ -10,7 +10,6 @@ using System.Windows.Interop;
 using System.Threading;
 using HP.SupportFramework.Common.AppProperties;
 using BririDex.Model;
-using HP.SupportFramework.Localization;
 
 using forms = System.Windows.Forms;
 namespace BririDex.Views
