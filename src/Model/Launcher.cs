@@ -18,13 +18,15 @@ namespace BririDex.Model
 			{
 				// A RedirectServer value under this key replaces the default redirector address.
 				// Any read error keeps the default.
-				var registryLocation = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"Software\" + SharedCommon.Set64BitPath() + "MellaDor\\DORDALIOTest");
-				if (registryLocation != null)
+				using (var registryLocation = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"Software\" + SharedCommon.Set64BitPath() + "MellaDor\\DORDALIOTest"))
 				{
-					var redirector = registryLocation.GetValue("RedirectServer");
-					if (redirector != null)
+					if (registryLocation != null)
 					{
-						npsUrl = (string)redirector;
+						var redirector = registryLocation.GetValue("RedirectServer");
+						if (redirector != null)
+						{
+							npsUrl = (string)redirector;
+						}
 					}
 				}
 			}
@@ -52,11 +54,11 @@ namespace BririDex.Model
 				{
 					index = newValue.IndexOf("Lc=");
 				}
-				// Five characters after "LC=" or "Lc=" are taken, so "?LC=de-DE&x=1" gives
+				// Up to five characters after "LC=" or "Lc=" are taken, so "?LC=de-DE&x=1" gives
 				// "de-DE".
 				if (index > 0)
 				{
-					LanguageCode = newValue.Substring(index + 3, 5);
+					LanguageCode = newValue.Substring(index + 3, Math.Min(5, newValue.Length - index - 3));
 				}
 				return String.Concat(npsUrl, url);
 			}
@@ -66,8 +68,9 @@ namespace BririDex.Model
 
 		internal static double getWindowWinth()
 		{
-			// Only the part before "-" selects the width, so "de-DE" gives "de" and 1000.
-			string locale = LanguageCode.Substring(0, LanguageCode.IndexOf("-"));
+			// Only the part before "-" selects the width, so "de-DE" gives "de" and 1000. A missing
+			// code gives 920.
+			string locale = (LanguageCode ?? string.Empty).Split('-')[0];
 
 			if (DebugLog.IsDebug)
 			{

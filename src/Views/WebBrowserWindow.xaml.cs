@@ -151,11 +151,11 @@ namespace BririDex.Views
 				{
 					var source = PresentationSource.FromVisual(_owner);
 					var screen = forms.Screen.FromHandle(new WindowInteropHelper(this).Handle);
-					// Centres the owner on the screen that holds this window. M11 converts the
-					// work area from device pixels to WPF units; at 150% scaling M11 is about
-					// 0.667.
-					_owner.Left = screen.Bounds.X + screen.WorkingArea.Width * source.CompositionTarget.TransformFromDevice.M11 / 2.0 - _owner.ActualWidth / 2.0;
-					_owner.Top = screen.Bounds.Y + screen.WorkingArea.Height * source.CompositionTarget.TransformFromDevice.M11 / 2.0 - _owner.ActualHeight / 2.0;
+					// Centres the owner on the screen that holds this window. M11 and M22 convert the
+					// screen origin and work area from device pixels to WPF units; at 150% scaling
+					// they are about 0.667. The new size is used, as ActualWidth is not yet updated.
+					_owner.Left = (screen.Bounds.X + screen.WorkingArea.Width / 2.0) * source.CompositionTarget.TransformFromDevice.M11 - newWidth / 2.0;
+					_owner.Top = (screen.Bounds.Y + screen.WorkingArea.Height / 2.0) * source.CompositionTarget.TransformFromDevice.M22 - newHeight / 2.0;
 				}
 			}
 			catch (Exception)
