@@ -66,7 +66,7 @@ namespace BririDex.Model
 			return String.Empty;
 		}
 
-		internal static double getWindowWinth()
+		internal static double getWindowWidth()
 		{
 			// Only the part before "-" selects the width, so "de-DE" gives "de" and 1000. A missing
 			// code gives 920.

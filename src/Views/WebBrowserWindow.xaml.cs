@@ -24,7 +24,7 @@ namespace BririDex.Views
 		private bool reResize = false;
 		private System.Windows.Forms.HtmlDocument currentDoc = null;
 
-		private System.Windows.Visibility _webBrowervisible;
+		private System.Windows.Visibility _webBrowserVisible;
 		public System.Windows.Forms.WebBrowser WebBrowser
 		{
 			get
@@ -103,7 +103,7 @@ namespace BririDex.Views
 
 			// Width depends on the language code taken from the launch query. Height starts at
 			// 1450, and then AdjustWidthHeight clamps both.
-			_owner.Width = Launcher.getWindowWinth();
+			_owner.Width = Launcher.getWindowWidth();
             _owner.Height = 1450;
 			AdjustWidthHeight();
 
@@ -128,7 +128,7 @@ namespace BririDex.Views
 			try
 			{
 				double newHeight = 1450;
-				double newWidth = Launcher.getWindowWinth();
+				double newWidth = Launcher.getWindowWidth();
 
 				double WORKING_AREA_WIDTH = System.Windows.SystemParameters.WorkArea.Width;
 				double WORKING_AREA_HEIGHT = System.Windows.SystemParameters.WorkArea.Height;
@@ -185,10 +185,10 @@ namespace BririDex.Views
 		#region event handlers 
 		public System.Windows.Visibility IsWebBrowserVisible
 		{
-			get { return _webBrowervisible; }
+			get { return _webBrowserVisible; }
 			set
 			{
-				_webBrowervisible = value;
+				_webBrowserVisible = value;
 				OnPropertyChanged("IsWebBrowserVisible");
 			}
 		}
