@@ -129,7 +129,6 @@ namespace BririDex
 		#region "Zoom"
 		private void ZoomValueChanged(double newValue)
 		{
-			var wb = this.wbo;
 			if (this.wbo == null || this.wbo.WebBrowser == null || this.wbo.WebBrowser.Document == null)
 			{
 				return;
@@ -138,7 +137,7 @@ namespace BririDex
 			{
 				try
 				{
-					mshtml.IHTMLScreen2 screen = (mshtml.IHTMLScreen2)((mshtml.IHTMLWindow2)wb.WebBrowser.Document.Window.DomWindow).screen;
+					mshtml.IHTMLScreen2 screen = (mshtml.IHTMLScreen2)((mshtml.IHTMLWindow2)wbo.WebBrowser.Document.Window.DomWindow).screen;
 					// 96 DPI counts as 100%, so 144 DPI gives a base of 150.
 					_originalZoom = screen.deviceXDPI * 100 / 96;
 					if (DebugLog.IsDebug)
@@ -155,7 +154,7 @@ namespace BririDex
 			object zoomvar = (int)(newValue * _originalZoom / 0.85);
 			try
 			{
-				((IWebBrowser2)wb.WebBrowser.ActiveXInstance).ExecWB(OLECMDID.OLECMDID_OPTICAL_ZOOM, OLECMDEXECOPT.OLECMDEXECOPT_DONTPROMPTUSER, ref zoomvar, System.IntPtr.Zero);
+				((IWebBrowser2)wbo.WebBrowser.ActiveXInstance).ExecWB(OLECMDID.OLECMDID_OPTICAL_ZOOM, OLECMDEXECOPT.OLECMDEXECOPT_DONTPROMPTUSER, ref zoomvar, System.IntPtr.Zero);
 			}
 			catch (Exception)
 			{

@@ -264,7 +264,6 @@ namespace BririDex.Views
 				System.Windows.Point webBrowserSize = (_owner.WindowState == System.Windows.WindowState.Maximized ?
                     new System.Windows.Point(_owner.ActualWidth - 5, _owner.ActualHeight - 77 * zoomLevel - 10) : new System.Windows.Point(_owner.ActualWidth - 20, _owner.ActualHeight - 77 * zoomLevel - 15));
                 HwndSource paraHwndSource = (HwndSource)PresentationSource.FromVisual(_owner);
-				paraHwndSource = (HwndSource)paraHwndSource;
 				HwndTarget ht = paraHwndSource.CompositionTarget;
 				// MoveWindow works in device pixels, so position and size are converted from WPF
 				// units first.
