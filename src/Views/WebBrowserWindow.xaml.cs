@@ -233,13 +233,13 @@ namespace BririDex.Views
 		}
 		private void Body_KeyDown(object sender, System.Windows.Forms.HtmlElementEventArgs e)
 		{
-			// 116 is F5. Setting ReturnValue to false cancels the page refresh.
-			if (e.KeyPressedCode == 116) //F5
+			// Setting ReturnValue to false cancels the page refresh.
+			if (e.KeyPressedCode == (int)forms.Keys.F5)
 			{
 				e.ReturnValue = false;
 			}
 
-			if (Keyboard.IsKeyDown(Key.Escape) || (Keyboard.Modifiers == ModifierKeys.Alt && e.KeyPressedCode == 115))//F4 == 115
+			if (Keyboard.IsKeyDown(Key.Escape) || (Keyboard.Modifiers == ModifierKeys.Alt && e.KeyPressedCode == (int)forms.Keys.F4))
 			{
 				// Closing the owner also closes this owned window.
 				Owner.Close();
